@@ -1,0 +1,96 @@
+using System;
+
+namespace NETCommon.FS
+{
+    public class FSFile :XmlDataObject, IEquatable<FSFile>
+    {
+        private string filePath = "";
+        private System.String root = "";
+        private System.String folderPath = "";
+        private int hash1;
+        private int hash2;
+        private int hash3;
+
+        public FSFile()
+            : base()
+        {
+          
+        }
+
+        public override void ReadFromXml(System.Xml.XmlElement el)
+        {
+        }
+
+        public override void WriteToXml(System.Xml.XmlWriter writer, bool writeElement)
+        {
+        }
+
+        public string FilePath 
+        { 
+            get { return filePath; }
+            set { filePath = value;
+                hash1 = filePath.GetHashCode();
+            }
+        }
+        public System.String RootFolderPath 
+        {
+            get { return root; }
+            set { 
+                root = value;
+                hash2 = root.GetHashCode();
+            }
+        }
+        public System.String FolderPath 
+        { 
+            get { return folderPath; }
+            set { folderPath = value;
+            hash3 = folderPath.GetHashCode();
+            }
+        }
+
+        public object Tag 
+        {
+            get { return data; }
+            set { data = value; }
+        }
+
+        private object data;
+
+        internal bool IsWrittable()
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(filePath) && Shell.FileName.SafeFileExists(filePath))
+                {
+                    using (System.IO.FileStream fs = System.IO.File.OpenWrite(filePath))
+                    {
+                        fs.Close();
+                        return true;
+                    }
+                }
+                return false;
+            }
+            catch (Exception ex)
+            {
+                IfDebug("fileopen: " + ex.Message);
+                return false;
+            }
+        }
+        private void IfDebug(string message)
+        {
+        }
+
+        #region IEquatable<FSFile> Members
+
+        public bool Equals(FSFile other)
+        {
+            if (other == null)
+            {
+                return false;
+            }
+            return this.hash1 == other.hash1;
+        }
+
+        #endregion
+    }
+}

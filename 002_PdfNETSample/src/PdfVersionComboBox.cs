@@ -19,6 +19,7 @@ namespace PdfNETSample
 		/// </summary>
 		public PdfVersionComboBox()
 		{
+			InitializeComponent();
 			this.PdfVersion = PdfVersion.Pdf14;
 			this.DropDownStyle = ComboBoxStyle.DropDownList;
 		}

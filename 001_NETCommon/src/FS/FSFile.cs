@@ -19,10 +19,18 @@ namespace NETCommon.FS
 
         public override void ReadFromXml(System.Xml.XmlElement el)
         {
+            FilePath = el.GetAttribute("FilePath");
+            RootFolderPath = el.GetAttribute("RootFolderPath");
+            FolderPath = el.GetAttribute("FolderPath");
         }
 
         public override void WriteToXml(System.Xml.XmlWriter writer, bool writeElement)
         {
+            if (writeElement) writer.WriteStartElement("FSFile");
+            writer.WriteAttributeString("FilePath", FilePath);
+            writer.WriteAttributeString("RootFolderPath", RootFolderPath);
+            writer.WriteAttributeString("FolderPath", FolderPath);
+            if (writeElement) writer.WriteEndElement();
         }
 
         public string FilePath 

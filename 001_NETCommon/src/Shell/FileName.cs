@@ -640,7 +640,7 @@ namespace NETCommon.Shell
 		public static bool IsFileExistsInAnotherFolder(string fileNameOrPath, string anotherFolder)
 		{
 			string fileName = "";
-			if (fileNameOrPath.IndexOf('\\') >= 0)
+			if (fileNameOrPath.IndexOf(Path.DirectorySeparatorChar) >= 0)
 			{
 				fileName = ChangeFolderOfFile(fileNameOrPath, anotherFolder);
 			}
@@ -917,18 +917,18 @@ namespace NETCommon.Shell
 		{
 			
 
-			string path = Path.GetDirectoryName(file).TrimEnd( '\\' );
+			string path = Path.GetDirectoryName(file).TrimEnd( Path.DirectorySeparatorChar );
 
-			string fileFolder = path.ToLower().Replace( fileRootFolder.ToLower().TrimEnd('\\') ,"").TrimStart('\\').TrimEnd('\\').Trim();
+			string fileFolder = path.ToLower().Replace( fileRootFolder.ToLower().TrimEnd(Path.DirectorySeparatorChar) ,"").TrimStart(Path.DirectorySeparatorChar).TrimEnd(Path.DirectorySeparatorChar).Trim();
 
-			string newRoot = newRootFolder.TrimEnd('\\');
+			string newRoot = newRootFolder.TrimEnd(Path.DirectorySeparatorChar);
 
 			if (!String.IsNullOrEmpty(fileFolder))
 			{
-				newRoot = newRoot + "\\" + fileFolder;
+				newRoot = newRoot + Path.DirectorySeparatorChar + fileFolder;
 			}
 
-			newRoot +="\\";
+			newRoot += Path.DirectorySeparatorChar;
 
 			newRoot +=  Path.GetFileName(file);
 
@@ -965,8 +965,8 @@ namespace NETCommon.Shell
 		/// <returns></returns>
 		public static bool IsPathEqual(string p1, string p2)
 		{
-			string path1 = p1.ToLower().TrimEnd().TrimEnd('\\').TrimEnd();
-			string path2 = p2.ToLower().TrimEnd().TrimEnd('\\').TrimEnd();
+			string path1 = p1.ToLower().TrimEnd().TrimEnd(Path.DirectorySeparatorChar).TrimEnd();
+			string path2 = p2.ToLower().TrimEnd().TrimEnd(Path.DirectorySeparatorChar).TrimEnd();
 
 			return (path1 == path2);
 		}
@@ -985,7 +985,7 @@ namespace NETCommon.Shell
 
 			string tmpPath = Path.GetDirectoryName(folderPath);
 			// Last index of directory separator
-			int indx = tmpPath.LastIndexOf('\\');
+			int indx = tmpPath.LastIndexOf(Path.DirectorySeparatorChar);
 
 			if(indx < 0)
 			{

@@ -36,6 +36,8 @@ namespace NETCommon.UI
 				return ;
 			}
 
+			OnBeforeDisplayed(EventArgs.Empty);
+
 			if(frm.Visible)
 			{
 				frm.Activate();

@@ -1,0 +1,54 @@
+using NETCommon;
+using NETCommon.FS;
+using Xunit;
+using static Tests.TestHelper;
+
+namespace Tests
+{
+    public class QueueTests
+    {
+        [Fact]
+        public void ThreadSafeQueueEnqueuesDequeuesAndFinds()
+        {
+            ThreadSafeQueue<string> queue = new ThreadSafeQueue<string>();
+            Assert.Null(queue.Dequeue());
+            queue.Enqueue("a", false);
+            queue.Enqueue("b", true);
+            WaitUntil(() => queue.Find(s => s == "b") != null);
+            Assert.Equal("a", queue.Find(s => s.StartsWith("a")));
+            Assert.Null(queue.Find(s => s == "c"));
+            Assert.Equal("a", queue.Dequeue());
+            Assert.Equal("b", queue.Dequeue());
+            Assert.Null(queue.Dequeue());
+        }
+
+        [Fact]
+        public void FSFileQueueQueuesAFileOnceWhileChecking()
+        {
+            string file = NewFile(NewFolder(), "a.pdf");
+            FSFileQueue queue = new FSFileQueue();
+            queue.Enqueue(new FSFile { FilePath = file });
+            WaitUntil(() => queue.SafeCount == 1);
+            queue.Enqueue(new FSFile { FilePath = file }, false);
+            Assert.Equal(1, queue.SafeCount);
+            queue.CheckFileInQueue = false;
+            queue.Enqueue(new FSFile { FilePath = file }, false);
+            Assert.Equal(2, queue.Count);
+            Assert.Equal(file, queue.Dequeue().FilePath);
+        }
+
+        [Fact]
+        public void FSFileQueueDequeuesOnlyWritableFiles()
+        {
+            string folder = NewFolder();
+            FSFileQueue queue = new FSFileQueue();
+            Assert.Null(queue.Dequeue());
+            queue.Enqueue(new FSFile { FilePath = folder + "/missing.pdf" }, false);
+            Assert.Null(queue.Dequeue());
+            string file = NewFile(folder, "b.pdf");
+            queue.Enqueue(new FSFile { FilePath = folder + "/missing.pdf" }, false);
+            queue.Enqueue(new FSFile { FilePath = file }, false);
+            Assert.Equal(file, queue.Dequeue().FilePath);
+        }
+    }
+}

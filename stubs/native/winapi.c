@@ -52,7 +52,9 @@ uint32_t GetLastError(void) { return last_error; }
 
 static void trim_newline(char *s) { s[strcspn(s, "\r\n")] = 0; }
 
-static int load_services(service *list)
+static service services[MAX_SERVICES];
+
+static int load_services(void)
 {
     const char *file = getenv("STUB_SERVICES");
     FILE *f = file ? fopen(file, "r") : NULL;
@@ -64,31 +66,29 @@ static int load_services(service *list)
         trim_newline(line);
         if (!*line) continue;
         space = strchr(line, ' ');
-        list[n].account[0] = 0;
-        if (space) { *space = 0; strcpy(list[n].account, space + 1); }
-        strcpy(list[n].name, line);
+        services[n].account[0] = 0;
+        if (space) { *space = 0; strcpy(services[n].account, space + 1); }
+        strcpy(services[n].name, line);
         n++;
     }
     fclose(f);
     return n;
 }
 
-static void save_services(service *list, int n)
+static void save_services(int n)
 {
     FILE *f = fopen(getenv("STUB_SERVICES"), "w");
     int i;
     if (!f) return;
-    for (i = 0; i < n; i++) fprintf(f, "%s %s\n", list[i].name, list[i].account);
+    for (i = 0; i < n; i++) fprintf(f, "%s %s\n", services[i].name, services[i].account);
     fclose(f);
 }
 
-static service services[MAX_SERVICES];
-
-static int find_service(service *list, int n, const char *name)
+static int find_service(int n, const char *name)
 {
     int i;
     for (i = 0; i < n; i++)
-        if (strcasecmp(list[i].name, name) == 0) return i;
+        if (strcasecmp(services[i].name, name) == 0) return i;
     return -1;
 }
 
@@ -100,7 +100,7 @@ void *OpenSCManager(const char *machine, const char *database, uint32_t access)
 /* A service handle is the service's name. */
 char *OpenService(void *scm, const char *name, uint32_t access)
 {
-    if (find_service(services, load_services(services), name) < 0) {
+    if (find_service(load_services(), name) < 0) {
         last_error = ERROR_SERVICE_DOES_NOT_EXIST;
         return NULL;
     }
@@ -115,11 +115,10 @@ int CloseServiceHandle(void *handle)
 
 int DeleteService(char *handle)
 {
-    service *list = services;
-    int n = load_services(list), i = find_service(list, n, handle);
+    int n = load_services(), i = find_service(n, handle);
     if (i < 0) { last_error = ERROR_SERVICE_DOES_NOT_EXIST; return 0; }
-    memmove(&list[i], &list[i + 1], (n - i - 1) * sizeof(service));
-    save_services(list, n - 1);
+    memmove(&services[i], &services[i + 1], (n - i - 1) * sizeof(service));
+    save_services(n - 1);
     return 1;
 }
 
@@ -129,25 +128,23 @@ int ChangeServiceConfig(char *handle, uint32_t service_type, uint32_t start_type
                         const char *dependencies, const char *start_name, const char *password,
                         const char *display_name)
 {
-    service *list = services;
-    int n = load_services(list), i = find_service(list, n, handle);
+    int n = load_services(), i = find_service(n, handle);
     if (i < 0) { last_error = ERROR_SERVICE_DOES_NOT_EXIST; return 0; }
     if (start_name) {
-        snprintf(list[i].account, LINE, "%s", start_name);
-        save_services(list, n);
+        snprintf(services[i].account, LINE, "%s", start_name);
+        save_services(n);
     }
     return 1;
 }
 
 int QueryServiceConfig(char *handle, query_service_config *config, uint32_t size, uint32_t *needed)
 {
-    service *list = services;
-    int n = load_services(list), i = find_service(list, n, handle);
+    int n = load_services(), i = find_service(n, handle);
     size_t account, name;
     char *strings;
     if (i < 0) { last_error = ERROR_SERVICE_DOES_NOT_EXIST; return 0; }
-    account = strlen(list[i].account) + 1;
-    name = strlen(list[i].name) + 1;
+    account = strlen(services[i].account) + 1;
+    name = strlen(services[i].name) + 1;
     *needed = sizeof(query_service_config) + account + name + 1;
     if (!config || size < *needed) { last_error = ERROR_INSUFFICIENT_BUFFER; return 0; }
     strings = (char *)(config + 1);
@@ -155,8 +152,8 @@ int QueryServiceConfig(char *handle, query_service_config *config, uint32_t size
     config->start_type = SERVICE_AUTO_START;
     config->error_control = SERVICE_ERROR_NORMAL;
     config->tag_id = 0;
-    config->service_start_name = memcpy(strings, list[i].account, account);
-    config->display_name = memcpy(strings + account, list[i].name, name);
+    config->service_start_name = memcpy(strings, services[i].account, account);
+    config->display_name = memcpy(strings + account, services[i].name, name);
     config->binary_path = config->load_order_group = config->dependencies = strings + account + name;
     *config->binary_path = 0;
     return 1;

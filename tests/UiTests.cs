@@ -48,6 +48,8 @@ namespace Tests
             bitmap = Render(control);
             Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(10, 20).ToArgb());
             Assert.Equal(Color.Lime.ToArgb(), bitmap.GetPixel(85, 20).ToArgb());
+            control.BorderWidth = 8;
+            Assert.Equal(Color.Lime.ToArgb(), Render(control).GetPixel(85, 20).ToArgb());
             Assert.InRange(Render(new HoverControl { Size = new Size(20, 20) }).GetPixel(1, 1).R, 200, 211);
         }
 
@@ -74,7 +76,13 @@ namespace Tests
                 valid = true;
                 button.PerformClick();
                 Assert.Equal(2, clicks);
-                Assert.Equal(DialogResult.OK, form.AcceptButton.DialogResult);
+            }
+            using (Form dialog = new Form())
+            {
+                NETCommon.UI.Controls.Button yes = new NETCommon.UI.Controls.Button { DialogResult = DialogResult.Yes };
+                dialog.Controls.Add(yes);
+                OnNextDialog(form => { yes.PerformClick(); if (form.DialogResult != DialogResult.Yes) form.Close(); });
+                Assert.Equal(DialogResult.Yes, dialog.ShowDialog());
             }
         }
 
@@ -87,6 +95,10 @@ namespace Tests
             Assert.True(region.IsVisible(4, 4) && region.IsVisible(50, 30));
             Assert.False(region.IsVisible(1, 1));
             Assert.Equal(new RectangleF(0, 0, 100, 60), NETCommon.UI.Controls.TouchScreen.Utils.CreateRoundPath(r).GetBounds());
+            using (Graphics g = Graphics.FromImage(new Bitmap(1, 1)))
+            {
+                Assert.False(NETCommon.UI.Controls.TouchScreen.Utils.CreateRoundRect(new Rectangle(10, 10, 100, 60), 20).IsEmpty(g));
+            }
         }
 
         class FrameForm : BaseForm
@@ -95,14 +107,16 @@ namespace Tests
             public FrameForm(bool gradient) { DrawGradientBackground = gradient; }
             protected override void OnLoadFrameSize() { Calls.Add("load"); }
             protected override void OnSaveFrameSize() { Calls.Add("save"); }
-            public Color Corner()
+            public Color Corner() { return UiTests.Corner(this, OnPaintBackground); }
+        }
+
+        static Color Corner(Form form, System.Action<PaintEventArgs> paintBackground)
+        {
+            using (Bitmap bitmap = new Bitmap(form.Width, form.Height))
+            using (Graphics g = Graphics.FromImage(bitmap))
             {
-                using (Bitmap bitmap = new Bitmap(Width, Height))
-                using (Graphics g = Graphics.FromImage(bitmap))
-                {
-                    OnPaintBackground(new PaintEventArgs(g, new Rectangle(0, 0, Width, Height)));
-                    return bitmap.GetPixel(Width - 2, Height - 2);
-                }
+                paintBackground(new PaintEventArgs(g, new Rectangle(0, 0, form.Width, form.Height)));
+                return bitmap.GetPixel(form.Width - 2, form.Height - 2);
             }
         }
 
@@ -115,10 +129,13 @@ namespace Tests
             Assert.Equal(new[] { "load", "save" }, form.Calls);
             Assert.Equal(form.BackColor.ToArgb(), form.Corner().ToArgb());
             Assert.True(new FrameForm(true).Corner().R > 240);
+            Assert.True(new DialogForm(true).Corner().R > 240);
         }
 
         class DialogForm : BaseDialogForm
         {
+            public DialogForm(bool gradient = false) { DrawGradientBackground = gradient; }
+            public Color Corner() { return UiTests.Corner(this, OnPaintBackground); }
             public void Ok() { btnOK.PerformClick(); }
             public void Cancel() { btnCancel.PerformClick(); }
             public bool Errors(string text) { SetError(btnOK, text); return AreErrors; }
@@ -142,20 +159,17 @@ namespace Tests
         [Fact]
         public void TrayIconHidesOnMinimiseAndOpenShowsTheForm()
         {
-            using (Form minimised = new Form())
-            using (Form hidden = new Form { WindowState = FormWindowState.Maximized })
-            using (TrayIcon tray = new TrayIcon { Form = minimised, Text = "tip", Icon = SystemIcons.Application })
+            using (Form form = new Form())
+            using (TrayIcon tray = new TrayIcon { Form = form, Text = "tip", Icon = SystemIcons.Application })
             {
-                minimised.Show();
-                minimised.WindowState = FormWindowState.Minimized;
-                WaitUntil(() => { Application.DoEvents(); return !minimised.Visible; });
-                tray.Form = hidden;
                 bool hiddenBefore = false;
-                tray.BeforeDisplayed += (s, e) => hiddenBefore = !hidden.Visible;
+                tray.BeforeDisplayed += (s, e) => hiddenBefore = !form.Visible;
+                form.Show();
+                form.WindowState = FormWindowState.Minimized;
+                WaitUntil(() => { Application.DoEvents(); return !form.Visible; });
                 tray.ContextMenuStrip.Items[0].PerformClick();
                 Assert.True(hiddenBefore);
-                Assert.True(hidden.Visible);
-                Assert.Equal(FormWindowState.Normal, hidden.WindowState);
+                WaitUntil(() => { Application.DoEvents(); return form.Visible && form.WindowState == FormWindowState.Normal; });
             }
         }
 

@@ -45,7 +45,10 @@ namespace NETCommon.UI
 				return;
 			}
 				
+			// Showing a form that is still minimised raises SizeChanged, which must not hide it again.
+			frm.SizeChanged -= FormSizeChangedHandler;
 			frm.Visible = true;
+			frm.SizeChanged += FormSizeChangedHandler;
 			frm.WindowState = FormWindowState.Normal;
 			frm.Activate();
 			frm.Refresh();

@@ -43,6 +43,11 @@ namespace NETCommon.UI.Controls
             }
             if (doIt)
             {
+                Form form = this.FindForm();
+                if (form != null)
+                {
+                    form.DialogResult = dialogResult;
+                }
                 base.OnClick(e);
             }
         }

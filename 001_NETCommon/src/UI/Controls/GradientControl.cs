@@ -204,7 +204,7 @@ namespace NETCommon.UI.Controls
                         break;
                     case ImageAlignEnum.Right:
                         rect.Width -= image.Width + 10;
-                        x = (int)rect.Width + 5;
+                        x = (int)rect.Right + 5;
                         break;
                 }
                 e.Graphics.DrawImage(image, x, y, image.Width, image.Height);

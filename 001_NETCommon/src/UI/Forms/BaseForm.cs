@@ -66,6 +66,8 @@ namespace NETCommon.UI.Forms
             base.OnPaintBackground(e);
             if (draw != null && gradient)
             {
+                draw.Width = Width;
+                draw.Height = Height;
                 draw.DrawControlBackground(e);
             }
         }

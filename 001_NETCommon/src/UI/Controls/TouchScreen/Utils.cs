@@ -44,6 +44,7 @@ namespace NETCommon.UI.Controls.TouchScreen
             gp.AddArc(r.Left, r.Bottom-radius, radius, radius, 90, 90);
 
             gp.AddLine(r.Left, r.Top + radius / 2, r.Left, r.Bottom - radius / 2);
+            gp.CloseFigure();
 
             return gp;
         }

@@ -11,7 +11,7 @@ namespace Tests
         [Fact]
         public void ReadsTypedOptionsWithDefaults()
         {
-            CommandLine cl = new CommandLine(new[] { "/Name=\"a b\"", "/COUNT=5", "/when=2020-01-02", "/mode=friday", "/ratio=1.5", "/on=true", "/flag" });
+            CommandLine cl = new CommandLine(new[] { "/Name=\"a b\"", "/COUNT=5", "/when=2020-01-02", "/mode=friday", "/ratio=1.5", "/on=true", "/flag", "/conn=Server=db1;Db=sales" });
             Assert.True(cl.IsOptionExists("name"));
             Assert.True(cl.IsOptionExists("Flag"));
             Assert.False(cl.IsOptionExists("other"));
@@ -24,6 +24,7 @@ namespace Tests
             Assert.Equal(7, cl.GetInt32("missing", 7));
             Assert.Equal(DayOfWeek.Monday, cl.GetEnum("missing", DayOfWeek.Monday));
             Assert.Equal("", cl.GetString("flag", "x"));
+            Assert.Equal("Server=db1;Db=sales", cl.GetString("conn", ""));
         }
 
         [Fact]

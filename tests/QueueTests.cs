@@ -1,3 +1,5 @@
+using System.IO;
+using System.Threading;
 using NETCommon;
 using NETCommon.FS;
 using Xunit;
@@ -20,6 +22,9 @@ namespace Tests
             Assert.Equal("a", queue.Dequeue());
             Assert.Equal("b", queue.Dequeue());
             Assert.Null(queue.Dequeue());
+            Thread adder = new Thread(() => { for (int i = 0; i < 20000; i++) queue.Enqueue("x", false); });
+            adder.Start();
+            while (adder.IsAlive) queue.Find(s => s == "c");
         }
 
         [Fact]
@@ -41,11 +46,15 @@ namespace Tests
         public void FSFileQueueDequeuesOnlyWritableFiles()
         {
             string folder = NewFolder();
+            string file = NewFile(folder, "b.pdf");
             FSFileQueue queue = new FSFileQueue();
             Assert.Null(queue.Dequeue());
-            queue.Enqueue(new FSFile { FilePath = folder + "/missing.pdf" }, false);
-            Assert.Null(queue.Dequeue());
-            string file = NewFile(folder, "b.pdf");
+            using (File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
+                queue.Enqueue(new FSFile { FilePath = file }, false);
+                Assert.Null(queue.Dequeue());
+            }
+            Assert.Equal(file, queue.Dequeue().FilePath);
             queue.Enqueue(new FSFile { FilePath = folder + "/missing.pdf" }, false);
             queue.Enqueue(new FSFile { FilePath = file }, false);
             Assert.Equal(file, queue.Dequeue().FilePath);

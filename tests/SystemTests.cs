@@ -20,6 +20,7 @@ namespace Tests
             Assert.False(info.IsNetworkPath(@"\\" + Environment.MachineName + @"\share"));
             Assert.False(info.IsNetworkPath(@"\\127.0.0.1\share"));
             Assert.True(info.IsNetworkPath(@"\\fileserver\share"));
+            Assert.True(info.IsNetworkPath(@"\\localhost2\share"));
             Assert.False(info.IsNetworkPath(@"C:\data"));
             Assert.Throws<ArgumentNullException>(() => info.IsNetworkPath(" "));
             Assert.Throws<ArgumentException>(() => info.IsNetworkPath("data/file.pdf"));

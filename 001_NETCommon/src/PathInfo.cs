@@ -97,12 +97,12 @@ namespace NETCommon
             if (path.StartsWith(@"\"))
             {
                 // \\localhost\share matches \\localhost and counts as local, while \\server\share
-                // matches nothing and counts as network. The test is a prefix match, so any host
-                // whose name begins with a listed name also counts as local.
+                // matches nothing and counts as network. The whole host is compared, up to the next
+                // backslash or the end, so \\localhost2\share counts as network.
                 foreach (string computer in lowerCheckList)
                 {
                     //Computer or IP address
-                    if (path.StartsWith(String.Format(@"\\{0}", computer)))
+                    if ((path + @"\").StartsWith(String.Format(@"\\{0}\", computer)))
                         return false;
                 }
                 //Wasn't \\computer\ or \\IP\ but single slash at beginning and it wasn't a windows path, so must be considered UNC

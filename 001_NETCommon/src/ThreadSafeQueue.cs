@@ -4,7 +4,8 @@
  * period, and both private operations skip their work if it fails. As a result, an enqueue can be
  * silently dropped, and a dequeue can return null just as it does for an empty queue. Public calls
  * go through delegates: Enqueue may run on a thread-pool thread without waiting, while Dequeue
- * runs on one and spins until it finishes. Find walks the queue without taking the lock.
+ * runs on one and spins until it finishes. Find walks the queue under the same lock, and returns
+ * null if it can't take it.
  */
 using System;
 using System.Collections.Generic;
@@ -161,11 +162,21 @@ namespace NETCommon
         }
         public T Find(Predicate<T> pred)
         {
-            foreach (var i in queue)
+            if (AcquireLock())
             {
-                if (pred(i))
+                try
                 {
-                    return i;
+                    foreach (var i in queue)
+                    {
+                        if (pred(i))
+                        {
+                            return i;
+                        }
+                    }
+                }
+                finally
+                {
+                    ReleaseLock();
                 }
             }
             return null;

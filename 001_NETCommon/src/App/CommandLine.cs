@@ -13,7 +13,7 @@ namespace NETCommon.App
             values = new Dictionary<string, string>();
             foreach (string arg in args)
             {
-                string[] p = arg.Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] p = arg.Split(new char[] { '=' }, 2, StringSplitOptions.RemoveEmptyEntries);
                 if (p.Length == 0)
                 {
                     continue;

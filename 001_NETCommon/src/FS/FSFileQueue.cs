@@ -102,6 +102,7 @@ namespace NETCommon.FS
 
                     if (!result.IsWrittable())
                     {
+                        queue.Enqueue(result);
                         return null;
                     }
 

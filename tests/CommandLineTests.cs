@@ -21,6 +21,7 @@ namespace Tests
             Assert.Equal(DayOfWeek.Friday, cl.GetEnum("mode", DayOfWeek.Monday));
             Assert.Equal(1.5f, cl.GetFloat("ratio", 0));
             Assert.True(cl.GetBool("on", false));
+            Assert.True(cl.GetBool("flag", false));
             Assert.Equal(7, cl.GetInt32("missing", 7));
             Assert.Equal(DayOfWeek.Monday, cl.GetEnum("missing", DayOfWeek.Monday));
             Assert.Equal("", cl.GetString("flag", "x"));

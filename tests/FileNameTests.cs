@@ -104,7 +104,9 @@ namespace Tests
             Assert.False(FileName.IsFileExistsInAnotherFolder("/in/f.pdf", root));
             Assert.True(FileName.IsPathEqual("/A/b/ ", "/a/B"));
             Assert.False(FileName.IsPathEqual("/a/b", "/a/c"));
-            Assert.Equal("b", FileName.GetFolderName("/a/b/c.txt"));
+            Assert.Equal("b", FileName.GetFolderName("/a/b"));
+            Assert.Equal("b", FileName.GetFolderName("/a/b/"));
+            Assert.Equal("", FileName.GetFolderName("/"));
             Assert.Equal("", FileName.GetFolderName(null));
         }
     }

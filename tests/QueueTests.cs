@@ -22,9 +22,11 @@ namespace Tests
             Assert.Equal("a", queue.Dequeue());
             Assert.Equal("b", queue.Dequeue());
             Assert.Null(queue.Dequeue());
-            Thread adder = new Thread(() => { for (int i = 0; i < 20000; i++) queue.Enqueue("x", false); });
+            for (int i = 0; i < 100; i++) queue.Enqueue("x", false);
+            Thread adder = new Thread(() => { Thread.Sleep(20); queue.Enqueue("y", false); });
             adder.Start();
-            while (adder.IsAlive) queue.Find(s => s == "c");
+            Assert.Null(queue.Find(s => { Thread.Sleep(1); return s == "c"; }));
+            adder.Join();
         }
 
         [Fact]
@@ -58,6 +60,20 @@ namespace Tests
             queue.Enqueue(new FSFile { FilePath = folder + "/missing.pdf" }, false);
             queue.Enqueue(new FSFile { FilePath = file }, false);
             Assert.Equal(file, queue.Dequeue().FilePath);
+        }
+
+        [Fact]
+        public void FSFileQueueEnqueuesWhileDequeueWaits()
+        {
+            string folder = NewFolder();
+            FSFileQueue queue = new FSFileQueue();
+            for (int i = 0; i < 6; i++) queue.Enqueue(new FSFile { FilePath = folder + "/missing" + i + ".pdf" }, false);
+            Thread consumer = new Thread(() => queue.Dequeue());
+            consumer.Start();
+            Thread.Sleep(100);
+            queue.Enqueue(new FSFile { FilePath = NewFile(folder, "c.pdf") }, false);
+            consumer.Join();
+            Assert.Equal(7, queue.Count);
         }
     }
 }

@@ -29,11 +29,13 @@ namespace NETCommon
 
         public virtual void ToFile(string filePath)
         {
-            XmlWriter writer = XmlWriter.Create(filePath,
-                CreateXmlSettings(ConformanceLevel.Document, false));
-            this.WriteToXml(writer, true);
-            writer.Flush();
-            writer.Close();
+            using (XmlWriter writer = XmlWriter.Create(filePath,
+                CreateXmlSettings(ConformanceLevel.Document, false)))
+            {
+                this.WriteToXml(writer, true);
+                writer.Flush();
+                writer.Close();
+            }
         }
 
         public virtual void FromXml(string xml)

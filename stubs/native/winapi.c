@@ -8,8 +8,10 @@
  *   drive Z: \\server\share    a drive mapped to a network share
  *   share docs D:\             a local folder shared under a name
  * An unset variable is an empty table. Mono finds this library through NETCommon.dll.config.
+ * QueryServiceConfig also sets errno, which Mono reads for an import marked SetLastError.
  * NETCommon.csproj builds it with gcc into stubs/native/libwinapi.so.
  */
+#include <errno.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -142,11 +144,11 @@ int QueryServiceConfig(char *handle, query_service_config *config, uint32_t size
     int n = load_services(), i = find_service(n, handle);
     size_t account, name;
     char *strings;
-    if (i < 0) { last_error = ERROR_SERVICE_DOES_NOT_EXIST; return 0; }
+    if (i < 0) { errno = last_error = ERROR_SERVICE_DOES_NOT_EXIST; return 0; }
     account = strlen(services[i].account) + 1;
     name = strlen(services[i].name) + 1;
     *needed = sizeof(query_service_config) + account + name + 1;
-    if (!config || size < *needed) { last_error = ERROR_INSUFFICIENT_BUFFER; return 0; }
+    if (!config || size < *needed) { errno = last_error = ERROR_INSUFFICIENT_BUFFER; return 0; }
     strings = (char *)(config + 1);
     config->service_type = SERVICE_WIN32_OWN_PROCESS;
     config->start_type = SERVICE_AUTO_START;

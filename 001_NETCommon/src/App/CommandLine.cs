@@ -67,7 +67,9 @@ namespace NETCommon.App
         }
         public bool GetBool(string key, bool defaultValue)
         {
-            return Convert.ToBoolean(GetOption(key, defaultValue), CultureInfo.InvariantCulture);
+            object o = GetOption(key, defaultValue);
+            // An option given without a value, such as "/flag", is on.
+            return "".Equals(o) || Convert.ToBoolean(o, CultureInfo.InvariantCulture);
         }
 
         private string[] args;

@@ -72,7 +72,8 @@ namespace NETCommon.FS
         {
             try
             {
-                readerWriterLock.AcquireReaderLock(readerTimeOut);
+                // Dequeue changes the queue, so it takes the writer lock.
+                readerWriterLock.AcquireWriterLock(readerTimeOut);
                 try
                 {
                     if (queue.Count == 0)
@@ -97,7 +98,10 @@ namespace NETCommon.FS
                         {
                             break;
                         }
+                        // Waits without the lock, so that Enqueue is not kept out.
+                        LockCookie cookie = readerWriterLock.ReleaseLock();
                         Thread.Sleep(300);
+                        readerWriterLock.RestoreLock(ref cookie);
                     }
 
                     if (!result.IsWrittable())
@@ -110,12 +114,12 @@ namespace NETCommon.FS
                 }
                 finally
                 {
-                    readerWriterLock.ReleaseReaderLock();
+                    readerWriterLock.ReleaseWriterLock();
                 }
             }
             catch
             {
-                Tracer.Trace("Failed to acquire the reader lock.");
+                Tracer.Trace("Failed to acquire the writer lock.");
                 return null;
             }
         }

@@ -32,7 +32,7 @@ namespace NETCommon.Services
         [DllImport("advapi32.dll", EntryPoint = "OpenService")]
         private static extern IntPtr OpenService(IntPtr scmHandle, string serviceName, uint desiredAccess);
 
-        [DllImport("advapi32.dll", EntryPoint = "QueryServiceConfig")]
+        [DllImport("advapi32.dll", EntryPoint = "QueryServiceConfig", SetLastError = true)]
         private static extern int QueryServiceConfig(IntPtr serviceHandle, IntPtr qsc, uint buffSize, out uint bytesNeeded);
 
         [DllImport("kernel32.dll", EntryPoint = "GetLastError")]
@@ -213,7 +213,7 @@ namespace NETCommon.Services
                         // The zero-size first call is expected to fail with
                         // ERROR_INSUFFICIENT_BUFFER and report bytesNeeded; any other error ends
                         // the method.
-                        if (GetLastError() != ERROR_INSUFFICIENT_BUFFER)
+                        if (Marshal.GetLastWin32Error() != ERROR_INSUFFICIENT_BUFFER)
                             return null;
 
                         //Allocate 

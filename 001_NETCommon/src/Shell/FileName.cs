@@ -983,9 +983,9 @@ namespace NETCommon.Shell
 				return "";
 			}
 
-			string tmpPath = Path.GetDirectoryName(folderPath);
+			string tmpPath = folderPath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
 			// Last index of directory separator
-			int indx = tmpPath.LastIndexOf(Path.DirectorySeparatorChar);
+			int indx = tmpPath.LastIndexOfAny(new char[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar });
 
 			if(indx < 0)
 			{

@@ -113,6 +113,7 @@ namespace NETCommon.UI.Controls
                 Pen pen = new Pen(Color.Black);
                 pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
                 pevent.Graphics.DrawRectangle(pen, rect);
+                pen.Dispose();
             }
         }
 

@@ -178,12 +178,14 @@ namespace NETCommon.UI.Controls
             LinearGradientBrush backgroundBrush = new LinearGradientBrush(rect, StartCol, EndCol, this.GradientMode);
 
             e.Graphics.FillRectangle(backgroundBrush, rect);
+            backgroundBrush.Dispose();
 
             if (BorderWidth > 0)
             {
                 Pen borderPen = new Pen(BorderColor,BorderWidth);
                 borderPen.LineJoin = LineJoin.Miter;
                 e.Graphics.DrawRectangle(borderPen, rect);
+                borderPen.Dispose();
             }
         }
         protected void DrawContent(PaintEventArgs e)
@@ -201,6 +203,7 @@ namespace NETCommon.UI.Controls
                 {
                     case ImageAlignEnum.Left:
                         rect.X += image.Width + 10;
+                        rect.Width -= image.Width + 10;
                         break;
                     case ImageAlignEnum.Right:
                         rect.Width -= image.Width + 10;
@@ -213,7 +216,10 @@ namespace NETCommon.UI.Controls
             StringFormat stringFormat = new StringFormat();
             stringFormat.Alignment = this.HorizontalAlign;
             stringFormat.LineAlignment = this.VerticalAlign;
-            e.Graphics.DrawString(Text, this.Font, new SolidBrush(GetForeColor()), rect, stringFormat);
+            SolidBrush textBrush = new SolidBrush(GetForeColor());
+            e.Graphics.DrawString(Text, this.Font, textBrush, rect, stringFormat);
+            textBrush.Dispose();
+            stringFormat.Dispose();
          }
 
         private Color GetForeColor()

@@ -1,5 +1,5 @@
 /*
- * Stand-in for the Windows service manager (advapi32, kernel32's GetLastError) and the network
+ * Stand-in for the Windows service manager (advapi32) and the network
  * redirector (mpr, Netapi32) that NETCommon's SCM and FileName call. It is not those systems: it
  * keeps just the functions they import, over two plain text tables.
  *
@@ -8,7 +8,7 @@
  *   drive Z: \\server\share    a drive mapped to a network share
  *   share docs D:\             a local folder shared under a name
  * An unset variable is an empty table. Mono finds this library through NETCommon.dll.config.
- * QueryServiceConfig also sets errno, which Mono reads for an import marked SetLastError.
+ * A failing service call sets errno, which Mono reads for an import marked SetLastError.
  * NETCommon.csproj builds it with gcc into stubs/native/libwinapi.so.
  */
 #include <errno.h>
@@ -28,7 +28,6 @@
 #define MAX_SERVICES 256
 #define LINE 1024
 
-static uint32_t last_error;
 static int scm_handle;
 
 typedef struct { char name[LINE]; char account[LINE]; } service;
@@ -49,8 +48,6 @@ typedef struct {
     uint32_t permissions, max_uses, current_uses;
     uint16_t *path, *passwd;
 } share_info_2;
-
-uint32_t GetLastError(void) { return last_error; }
 
 static void trim_newline(char *s) { s[strcspn(s, "\r\n")] = 0; }
 
@@ -103,7 +100,7 @@ void *OpenSCManager(const char *machine, const char *database, uint32_t access)
 char *OpenService(void *scm, const char *name, uint32_t access)
 {
     if (find_service(load_services(), name) < 0) {
-        last_error = ERROR_SERVICE_DOES_NOT_EXIST;
+        errno = ERROR_SERVICE_DOES_NOT_EXIST;
         return NULL;
     }
     return strdup(name);
@@ -118,7 +115,7 @@ int CloseServiceHandle(void *handle)
 int DeleteService(char *handle)
 {
     int n = load_services(), i = find_service(n, handle);
-    if (i < 0) { last_error = ERROR_SERVICE_DOES_NOT_EXIST; return 0; }
+    if (i < 0) { errno = ERROR_SERVICE_DOES_NOT_EXIST; return 0; }
     memmove(&services[i], &services[i + 1], (n - i - 1) * sizeof(service));
     save_services(n - 1);
     return 1;
@@ -131,7 +128,7 @@ int ChangeServiceConfig(char *handle, uint32_t service_type, uint32_t start_type
                         const char *display_name)
 {
     int n = load_services(), i = find_service(n, handle);
-    if (i < 0) { last_error = ERROR_SERVICE_DOES_NOT_EXIST; return 0; }
+    if (i < 0) { errno = ERROR_SERVICE_DOES_NOT_EXIST; return 0; }
     if (start_name) {
         snprintf(services[i].account, LINE, "%s", start_name);
         save_services(n);
@@ -144,11 +141,11 @@ int QueryServiceConfig(char *handle, query_service_config *config, uint32_t size
     int n = load_services(), i = find_service(n, handle);
     size_t account, name;
     char *strings;
-    if (i < 0) { errno = last_error = ERROR_SERVICE_DOES_NOT_EXIST; return 0; }
+    if (i < 0) { errno = ERROR_SERVICE_DOES_NOT_EXIST; return 0; }
     account = strlen(services[i].account) + 1;
     name = strlen(services[i].name) + 1;
     *needed = sizeof(query_service_config) + account + name + 1;
-    if (!config || size < *needed) { errno = last_error = ERROR_INSUFFICIENT_BUFFER; return 0; }
+    if (!config || size < *needed) { errno = ERROR_INSUFFICIENT_BUFFER; return 0; }
     strings = (char *)(config + 1);
     config->service_type = SERVICE_WIN32_OWN_PROCESS;
     config->start_type = SERVICE_AUTO_START;

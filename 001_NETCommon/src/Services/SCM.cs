@@ -35,9 +35,6 @@ namespace NETCommon.Services
         [DllImport("advapi32.dll", EntryPoint = "QueryServiceConfig", SetLastError = true)]
         private static extern int QueryServiceConfig(IntPtr serviceHandle, IntPtr qsc, uint buffSize, out uint bytesNeeded);
 
-        [DllImport("kernel32.dll", EntryPoint = "GetLastError")]
-        private static extern uint GetLastError();
-
         /// <summary>
         /// SERVICE_NO_CHANGE, passed for a numeric field of ChangeServiceConfig, leaves that
         /// setting as it is. ERROR_INSUFFICIENT_BUFFER is the expected error from a size-only

@@ -7,9 +7,9 @@ namespace NETCommon.FS
         private string filePath = "";
         private System.String root = "";
         private System.String folderPath = "";
-        private int hash1;
-        private int hash2;
-        private int hash3;
+        private int filePathHash;
+        private int rootHash;
+        private int folderPathHash;
 
         public FSFile()
             : base()
@@ -37,7 +37,7 @@ namespace NETCommon.FS
         { 
             get { return filePath; }
             set { filePath = value;
-                hash1 = filePath.GetHashCode();
+                filePathHash = filePath.GetHashCode();
             }
         }
         public System.String RootFolderPath 
@@ -45,14 +45,14 @@ namespace NETCommon.FS
             get { return root; }
             set { 
                 root = value;
-                hash2 = root.GetHashCode();
+                rootHash = root.GetHashCode();
             }
         }
         public System.String FolderPath 
         { 
             get { return folderPath; }
             set { folderPath = value;
-            hash3 = folderPath.GetHashCode();
+            folderPathHash = folderPath.GetHashCode();
             }
         }
 
@@ -96,7 +96,7 @@ namespace NETCommon.FS
             {
                 return false;
             }
-            return this.hash1 == other.hash1;
+            return this.filePathHash == other.filePathHash;
         }
 
         #endregion

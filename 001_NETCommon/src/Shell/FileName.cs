@@ -149,7 +149,7 @@ namespace NETCommon.Shell
 
 			if (isFile)
 			{
-				chars = Path.GetInvalidFileNameChars(); ;
+				chars = Path.GetInvalidFileNameChars();
 			}
 			else
 			{

@@ -172,10 +172,7 @@ namespace NETCommon.UI.Controls
 
             Rectangle rect = new Rectangle(0, 0, this.Width, this.Height);
 
-            System.Drawing.Color StartCol = GetStartColor();
-            Color EndCol = GetEndColor();
-
-            LinearGradientBrush backgroundBrush = new LinearGradientBrush(rect, StartCol, EndCol, this.GradientMode);
+            LinearGradientBrush backgroundBrush = new LinearGradientBrush(rect, GetStartColor(), GetEndColor(), this.GradientMode);
 
             e.Graphics.FillRectangle(backgroundBrush, rect);
             backgroundBrush.Dispose();

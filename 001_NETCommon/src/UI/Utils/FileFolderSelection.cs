@@ -13,14 +13,14 @@ namespace NETCommon.UI.Utils
     {
         public static string[] GetOpenFileNames(string filter, string initialFolder, string initialFileName, bool multiselect)
         {
-            OpenFileDialog sfd = new OpenFileDialog();
-            sfd.Multiselect = multiselect;
-            if (initialFolder != null) sfd.InitialDirectory = initialFolder;
-            if (initialFileName != null) sfd.FileName = initialFileName;
-            if (filter != null) sfd.Filter = filter;
+            OpenFileDialog ofd = new OpenFileDialog();
+            ofd.Multiselect = multiselect;
+            if (initialFolder != null) ofd.InitialDirectory = initialFolder;
+            if (initialFileName != null) ofd.FileName = initialFileName;
+            if (filter != null) ofd.Filter = filter;
             // Any result other than OK, such as Cancel, returns an empty array.
-            if (sfd.ShowDialog() != DialogResult.OK) return new string[0];
-            return sfd.FileNames;
+            if (ofd.ShowDialog() != DialogResult.OK) return new string[0];
+            return ofd.FileNames;
         }
         public static string GetOpenFileName(string filter, string initialFolder, string initialFileName)
         {
@@ -67,13 +67,13 @@ namespace NETCommon.UI.Utils
             return GetSaveFileName(null);
         }
 
-        public static string SelectFolder(string inititalFolder)
+        public static string SelectFolder(string initialFolder)
         {
             FolderBrowserDialog fbd = new FolderBrowserDialog();
             // An empty string is skipped as well, so the parameterless overload, which passes "",
             // leaves SelectedPath at its default.
-            if (inititalFolder != null && inititalFolder != "")
-                fbd.SelectedPath = inititalFolder;
+            if (initialFolder != null && initialFolder != "")
+                fbd.SelectedPath = initialFolder;
             if (fbd.ShowDialog() != DialogResult.OK) return "";
             return fbd.SelectedPath;
         }

@@ -23,10 +23,9 @@ namespace NETCommon.UI.Controls.TouchScreen
         {
             return CreateRoundPath(r,Utils.defRad);
         }
-        public static GraphicsPath CreateRoundPath(Rectangle r, int ra)
+        public static GraphicsPath CreateRoundPath(Rectangle r, int radius)
         {
             GraphicsPath gp = new GraphicsPath();
-            int radius = ra;
             
             //Top Left
             gp.AddArc(r.Left, r.Top, radius, radius, 180, 90);

@@ -866,9 +866,7 @@ namespace NETCommon.Shell
 					throw new Win32Exception(ret);
 				}
 			
-				IntPtr buffer = IntPtr.Zero ;
-					
-				buffer = Marshal.AllocCoTaskMem(remoteNameInfoStructureSize);
+				IntPtr buffer = Marshal.AllocCoTaskMem(remoteNameInfoStructureSize);
 				try
 				{
 					if((ret = WNetGetUniversalNameW(path,REMOTE_NAME_INFO_LEVEL, buffer, ref remoteNameInfoStructureSize)) != NOERROR)
